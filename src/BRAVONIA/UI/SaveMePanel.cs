@@ -56,7 +56,7 @@ namespace BRAVONIA.UI
         public void SucceedSaveMe()
         {
             TimeManager.scale = 1;
-            milaTor.Widget.WidgetManager.Instance.Pop(milaTor.Widget.WidgetName.SaveMePanel, true);
+            eeGames.Widget.WidgetManager.Instance.Pop(WidgetName.SaveMePanel, true);
             CarParkGameRule.single.SaveMe();
         }
 
@@ -97,7 +97,7 @@ namespace BRAVONIA.UI
             StopCoroutine("waitSaveMe");
             Debug.Log("Start Save Me Wait Over" + Time.unscaledTime);
 
-            milaTor.Widget.WidgetManager.Instance.Pop(milaTor.Widget.WidgetName.SaveMePanel, true);
+            eeGames.Widget.WidgetManager.Instance.Pop(WidgetName.SaveMePanel, true);
             if (waitOverEvent != null)
             {
                 waitOverEvent();

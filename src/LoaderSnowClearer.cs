@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The loader's shovel.
+/// </summary>
+public class LoaderSnowClearer : MonoBehaviour
+{
+    public bool shovelFull;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MiniMapPoint : MonoBehaviour
+{
+    public Color uiColor = Color.white;
+}
