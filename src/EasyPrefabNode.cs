@@ -179,7 +179,10 @@ public class EasyPrefabNode : MonoBehaviour
             Transform ch =childs[i];
             if (ch.GetComponent<EasyPrefabNode>() != null)
             {
-                Destroy(ch.gameObject);
+                if (Application.isPlaying)
+                    Destroy(ch.gameObject);
+                else
+                    DestroyImmediate(ch.gameObject);
             }
         }
     }

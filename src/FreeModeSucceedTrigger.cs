@@ -8,9 +8,8 @@ public class FreeModeSucceedTrigger : MonoBehaviour
 
     void OnTriggerEnter(Collider coll)
     {
-        // Matches only when the mask equals exactly the collider's single layer, not merely
-        // contains it; fires once.
-        if (triggerLayer.value == LayerMask.GetMask(LayerMask.LayerToName(coll.gameObject.layer))&&doOnce)
+        // Matches when the mask holds the collider's layer; fires once.
+        if ((triggerLayer.value & (1 << coll.gameObject.layer)) != 0&&doOnce)
         {
             doOnce = false;
             WidgetManager.Instance.Push(WidgetName.FreeModeEndReewardPanel, true, false, false, false);

@@ -48,8 +48,8 @@ public class GuideNodeReward : MonoBehaviour {
      {
          // DontRequireReceiver means no error is raised if no parent handles the message.
          gameObject.SendMessageUpwards(EnterSendMassage, playerObj, SendMessageOptions.DontRequireReceiver);
-         // OnFreeModeCheckPointEnter is called only when not in free mode.
-         if (!ModeInfo.GetSington().IsInFreeMode())
+         // OnFreeModeCheckPointEnter is called only in free mode.
+         if (ModeInfo.GetSington().IsInFreeMode())
          {
              CarParkGameRule.single.OnFreeModeCheckPointEnter();
          }

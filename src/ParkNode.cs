@@ -51,6 +51,10 @@ public class ParkNode : MissionNode
                     carType = CarType.Truck;
                 }
             }
+            else if (list[i].Name == "unloadSand")
+            {
+                unloadSand = bool.Parse(list[i].value);
+            }
         }
     }
 
@@ -122,8 +126,8 @@ public class ParkNode : MissionNode
                 {
                     if (doOnce2)
                     {
-                        // The flag is cleared before the digger check, so a digger switch skipped
-                        // because an animation was running is not tried again.
+                        // A digger switch skipped because an animation was running sets the flag
+                        // again, so it is tried on the next frame.
                         doOnce2 = false;
                         if (carType == CarType.Loader)
                         {
@@ -139,6 +143,10 @@ public class ParkNode : MissionNode
                             {
                                 CarParkGameRule.single.ChangeToDigger();
                                 NotificationCenter.DefaultCenter.PostNotification(this, "startAction");
+                            }
+                            else
+                            {
+                                doOnce2 = true;
                             }
                         }
                         else

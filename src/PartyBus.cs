@@ -22,8 +22,10 @@ public class PartyBus : MonoBehaviour
         {
             GDECarData currentCar;
             Main.Sington().GetGameDate().TryGetCustom(CarName, out currentCar);
-            // Top speed comes from saved car data, only when a car controller is attached.
-            GetComponent<RCCCarControllerV2>().maxspeed = currentCar.speed;
+            // Top speed comes from saved car data, only when a car controller is attached and the
+            // car has saved data.
+            if (currentCar != null)
+                GetComponent<RCCCarControllerV2>().maxspeed = currentCar.speed;
         }
     }
 

@@ -12,9 +12,8 @@ public class RecordPosition : MonoBehaviour
 
     void OnTriggerEnter(Collider coll)
     {
-        // Matches only when triggerLayer holds exactly this collider's layer; a multi-layer mask,
-        // including the default -1, never matches.
-        if (triggerLayer.value == LayerMask.GetMask(LayerMask.LayerToName(coll.gameObject.layer)))
+        // Matches when triggerLayer holds this collider's layer; the default -1 holds every layer.
+        if ((triggerLayer.value & (1 << coll.gameObject.layer)) != 0)
         {
             CarParkGameRule.single.RecordPos(transform);
         }

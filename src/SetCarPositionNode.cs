@@ -74,6 +74,10 @@ public class SetCarPositionNode : MissionNode {
                     carType = CarType.Truck;
                 }
             }
+            else if (list[i].Name == "truckValueIsFull")
+            {
+                truckValueIsFull = bool.Parse(list[i].value);
+            }
         }
     }
 

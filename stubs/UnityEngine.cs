@@ -88,8 +88,19 @@ namespace UnityEngine
             return copy;
         }
 
-        // Destroys at once: the object leaves its parent and counts as null from here on.
+        // Destroys at once: the object leaves its parent and counts as null from here on. Outside
+        // play mode the engine refuses it; DestroyImmediate works in both.
         public static void Destroy(Object o)
+        {
+            if (!Application.isPlaying)
+            {
+                Debug.Log("Destroy is refused outside play mode: " + o.name);
+                return;
+            }
+            DestroyImmediate(o);
+        }
+
+        public static void DestroyImmediate(Object o)
         {
             if (o is GameObject g)
             {

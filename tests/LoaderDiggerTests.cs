@@ -132,7 +132,7 @@ public class LoaderDiggerTests : World
     }
 
     [Fact]
-    public void ASecondDiggerParkWhileTheDiggerIsBusyIsNotTriedAgain()
+    public void ADiggerParkWhileTheDiggerIsBusyStartsOnceItIsFree()
     {
         Digger();
         ParkNode park = DigNode();
@@ -140,10 +140,11 @@ public class LoaderDiggerTests : World
         park.MissionStart();
         Enter(park.parkArea, Cube(rule.userDigger));
         Frames(1);
+        Assert.NotSame(rule.userDigger.transform, rule.followCamera.target);
         rule.isDiggerAnimationing = false;
         Frames(1);
-        Assert.NotSame(rule.userDigger.transform, rule.followCamera.target);
+        Assert.Same(rule.userDigger.transform, rule.followCamera.target);
+        Assert.True(rule.isDiggerAnimationing);
         Assert.True(park.isActive);
-        Assert.True(rule.userDigger.canControl);
     }
 }

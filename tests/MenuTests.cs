@@ -169,6 +169,8 @@ public class MenuTests : World
         bus.canFresh = false;
         NotificationCenter.DefaultCenter.PostNotification(bus, "FreashPartyBusSurface");
         Assert.Equal("paint2", bus.body.GetTexture("_MainTex").name);
+        PartyBus unsaved = Make<PartyBus>(null, b => { b.CarName = "car9"; b.gameObject.AddComponent<RCCCarControllerV2>().maxspeed = 90; });
+        Assert.Equal(90, unsaved.GetComponent<RCCCarControllerV2>().maxspeed);
     }
 
     [Fact]

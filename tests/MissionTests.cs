@@ -114,20 +114,29 @@ public class MissionTests : World
         Assert.Equal(0, layout.transform.GetChild(2).childCount);
         Assert.Equal(MissionNode.JumpType.JUMP, rebuiltA.GetComponent<MissionNode>().jumpType);
         Assert.False(a);
+        Application.isPlaying = false;
+        layout.LoadAsset();
+        Assert.Equal(3, layout.transform.childCount);
     }
 
     [Fact]
-    public void ExDataOfAStepReadsBackItsTypeAndLeavesUnknownValues()
+    public void ExDataOfAStepReadsBackItsTypeAndFlagsAndLeavesUnknownValues()
     {
-        SetCarPositionNode saved = Node<SetCarPositionNode>(null, "Start", n => n.carType = CarType.Digger);
+        SetCarPositionNode saved = Node<SetCarPositionNode>(null, "Start", n => { n.carType = CarType.Digger; n.truckValueIsFull = true; });
         saved.GetExData();
         Assert.Contains(saved.dataList, d => d.Name == "carType" && d.value == "Digger");
         Assert.Contains(saved.dataList, d => d.Name == "nodeName" && d.value == "Start");
         SetCarPositionNode loaded = Node<SetCarPositionNode>(null, "Loaded");
         loaded.SetExData(saved.dataList);
         Assert.Equal(CarType.Digger, loaded.carType);
+        Assert.True(loaded.truckValueIsFull);
         loaded.SetExData(new System.Collections.Generic.List<EasyPrefabsStringData> { new EasyPrefabsStringData { Name = "carType", value = "Tank" } });
         Assert.Equal(CarType.Digger, loaded.carType);
+        ParkNode unload = Park(null, "Unload", n => n.unloadSand = true);
+        unload.GetExData();
+        ParkNode loadedPark = Park(null, "Loaded");
+        loadedPark.SetExData(unload.dataList);
+        Assert.True(loadedPark.unloadSand);
     }
 
     [Fact]
@@ -183,7 +192,7 @@ public class MissionTests : World
     }
 
     [Fact]
-    public void OutsideFreeModeACheckpointRecordsTheRestartPointAndPaysNothing()
+    public void OnlyInFreeModeACheckpointRecordsTheRestartPointAndOnlyThereItPays()
     {
         CarParkGameRule rule = Rule();
         GuidePointNode guide = Guide(Node<MissionNode>(null, "Level"));
@@ -191,9 +200,14 @@ public class MissionTests : World
         guide.MissionStart();
         Enter(guide, Cube(rule.userCar));
         Assert.Equal(1000, User.money);
+        ModeInfo.GetSington().freeMode = true;
+        GuidePointNode freeGuide = Guide(Node<MissionNode>(null, "Free"));
+        rule.userCar.transform.position = new Vector3(5, 0, 6);
+        freeGuide.MissionStart();
+        Enter(freeGuide, Cube(rule.userCar));
         rule.userCar.transform.position = new Vector3(9, 9, 9);
         rule.SaveMe();
-        Assert.Equal(new Vector3(3, 0, 4), rule.userCar.transform.position);
+        Assert.Equal(new Vector3(5, 0, 6), rule.userCar.transform.position);
     }
 
     static ParkNode Park(Component parent, string name, System.Action<ParkNode> setup = null)
@@ -304,19 +318,19 @@ public class MissionTests : World
     }
 
     [Fact]
-    public void RecordPositionKeepsTheRestartPointOnlyForItsOwnLayer()
+    public void RecordPositionKeepsTheRestartPointOnlyForLayersInItsMask()
     {
         CarParkGameRule rule = Rule();
         Collider cube = Cube(rule.userCar);
         cube.gameObject.layer = 1;
-        RecordPosition point = Make<RecordPosition>(null, r => r.triggerLayer = LayerMask.GetMask("TransparentFX"));
-        point.transform.position = new Vector3(1, 2, 3);
         RecordPosition anyLayer = Make<RecordPosition>();
         anyLayer.transform.position = new Vector3(7, 7, 7);
-        Enter(point, cube);
+        RecordPosition otherLayer = Make<RecordPosition>(null, r => r.triggerLayer = LayerMask.GetMask("Water"));
+        otherLayer.transform.position = new Vector3(1, 2, 3);
         Enter(anyLayer, cube);
+        Enter(otherLayer, cube);
         rule.SaveMe();
-        Assert.Equal(new Vector3(1, 2, 3), rule.userCar.transform.position);
+        Assert.Equal(new Vector3(7, 7, 7), rule.userCar.transform.position);
     }
 
     [Fact]

@@ -62,7 +62,7 @@ namespace BRAVONIA.UI
 
         public void Pause()
         {
-            StopCoroutine(waitSaveMe());
+            StopCoroutine("waitSaveMe");
             uiAnimation.Puase();
             pause = true;
         }
