@@ -192,7 +192,7 @@ public class MissionTests : World
     }
 
     [Fact]
-    public void OnlyInFreeModeACheckpointRecordsTheRestartPointAndOnlyThereItPays()
+    public void OnlyInFreeModeACheckpointRecordsTheRestartPoint()
     {
         CarParkGameRule rule = Rule();
         GuidePointNode guide = Guide(Node<MissionNode>(null, "Level"));
