@@ -3,7 +3,7 @@ using eeGames.Widget;
 
 public class FreeModeSucceedTrigger : MonoBehaviour
 {
-    public LayerMask triggerLayer = (LayerMask)(-1);
+    public LayerMask triggerLayer = -1;
     bool doOnce = true;
 
     void OnTriggerEnter(Collider coll)

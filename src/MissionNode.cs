@@ -135,7 +135,6 @@ public class MissionNode : EasyPrefabExData
         }
     }
 
-    static TweenCallback gl;
     [ContextMenu("MissionComplete")]
     public virtual void MissionComplete()
     {
