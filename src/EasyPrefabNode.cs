@@ -109,12 +109,12 @@ public class EasyPrefabNode : MonoBehaviour
         TreeDataToUseData(dataTree, 0);
     }
 
-    void ReadFromTransfrom(Transform tram, EasyPrefabNodeDataTree parentNode)
+    void ReadFromTransfrom(Transform parent, EasyPrefabNodeDataTree parentNode)
     {
-        for (int i = 0; i < tram.childCount; i++)
+        for (int i = 0; i < parent.childCount; i++)
         {
             EasyPrefabNodeDataTree node = new EasyPrefabNodeDataTree();
-            Transform ch = tram.GetChild(i);
+            Transform ch = parent.GetChild(i);
             if (ch.GetComponent<EasyPrefabNode>() != null)
             {
                 node.name = ch.GetComponent<EasyPrefabNode>().assetName;

@@ -37,7 +37,7 @@ public class LevelSelect : MonoBehaviour
         foreach (var key in keys)
         {   
             GDELevelDataData data;
-            Main.Sington().GetGameDate().TryGetCustom(key, out data);
+            Main.Sington().GetGameData().TryGetCustom(key, out data);
             // Only levels of the player's current scene are listed, in key order.
             if (data.belongscene == Main.Sington().GetUserData().nowScene)
             {
@@ -51,7 +51,7 @@ public class LevelSelect : MonoBehaviour
         for (int i = 0; i < levelList.Count; i++)
         {
             GDELevelDataData data;
-            Main.Sington().GetGameDate().TryGetCustom(nativeKeys[i], out data);
+            Main.Sington().GetGameData().TryGetCustom(nativeKeys[i], out data);
             // The level number is the key after its first five characters, so a five-character
             // prefix plus "12" gives 12; a non-numeric rest throws.
             levelList[i].GetComponent<LevelIcon>().level = int.Parse(data.Key.Remove(0, 5));

@@ -18,7 +18,7 @@ public class Main
         return sington;
     }
 
-    public Dictionary<string, object> GetGameDate()
+    public Dictionary<string, object> GetGameData()
     {
         return GDEDataManager.DataDictionary;
     }
@@ -26,7 +26,7 @@ public class Main
     public GDEUserDataData GetUserData()
     {
         GDEUserDataData data;
-        GetGameDate().TryGetCustom("UserData", out data);
+        GetGameData().TryGetCustom("UserData", out data);
         return data;
     }
 
@@ -38,7 +38,7 @@ public class Main
     public GDELevelDataData GetNowLevelData(int level)
     {
         GDELevelDataData data;
-        GetGameDate().TryGetCustom("Level" + level, out data);
+        GetGameData().TryGetCustom("Level" + level, out data);
         return data;
     }
 }

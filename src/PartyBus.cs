@@ -21,7 +21,7 @@ public class PartyBus : MonoBehaviour
         if (GetComponent<RCCCarControllerV2>() != null)
         {
             GDECarData currentCar;
-            Main.Sington().GetGameDate().TryGetCustom(CarName, out currentCar);
+            Main.Sington().GetGameData().TryGetCustom(CarName, out currentCar);
             // Top speed comes from saved car data, only when a car controller is attached and the
             // car has saved data.
             if (currentCar != null)
@@ -35,7 +35,7 @@ public class PartyBus : MonoBehaviour
         if (!canFresh)
             return;
         GDECarData currentCar;
-        Main.Sington().GetGameDate().TryGetCustom(CarName, out currentCar);
+        Main.Sington().GetGameData().TryGetCustom(CarName, out currentCar);
         if (currentCar != null)
         {
             // A missing resource loads null and clears the texture.
@@ -50,7 +50,7 @@ public class PartyBus : MonoBehaviour
         if (!canFresh)
             return;
         GDECarData currentCar;
-        Main.Sington().GetGameDate().TryGetCustom(CarName, out currentCar);
+        Main.Sington().GetGameData().TryGetCustom(CarName, out currentCar);
         if (currentCar != null )
         {
             
@@ -64,7 +64,7 @@ public class PartyBus : MonoBehaviour
         if (!canFresh)
             return;
         GDECarData currentCar;
-        Main.Sington().GetGameDate().TryGetCustom(CarName, out currentCar);
+        Main.Sington().GetGameData().TryGetCustom(CarName, out currentCar);
         if (currentCar != null)
         {
             Texture Textemp = Resources.Load("CarTex/" + currentCar.temppaint.resouce) as Texture;

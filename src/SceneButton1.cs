@@ -77,12 +77,12 @@ public class SceneButton1:SDKComponent
 		if (WatchADsReward != null)
 		{
 			// Finishing a rewarded ad unlocks and selects this map.
-			WatchADsReward.finishWatchAdAction = SuccessFullyUpgradeCars;
+			WatchADsReward.finishWatchAdAction = SuccessfullyUnlockMap;
 			WatchADsReward.availableActionButton = OnClickWatchVideo;
 		}
 	}
 
-	private void SuccessFullyUpgradeCars()
+	private void SuccessfullyUnlockMap()
 	{
 		data.isunlcok = true;
 		Main.Sington().GetUserData().nowScene = data.Key;
@@ -102,7 +102,7 @@ public class SceneButton1:SDKComponent
 	/// <param name="key">Key.</param>
 	public void LoadData(string key)
 	{
-		Main.Sington().GetGameDate().TryGetCustom(key, out data);
+		Main.Sington().GetGameData().TryGetCustom(key, out data);
 		needCoin.text = string.Empty + data.money;
 		needMoney.text = "$" + data.usd;
 		if (data.isunlcok)
@@ -256,7 +256,7 @@ public class SceneButton1:SDKComponent
 		LoadData(data.Key);
 		MasterAudio.PlaySound("Buy");
 		NotificationCenter.DefaultCenter.PostNotification(this, "FreashSceneChoose");
-		SuccessFullyUpgradeCars();
+		SuccessfullyUnlockMap();
 	}
 	/// <summary>
 	/// Buys the yes.

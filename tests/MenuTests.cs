@@ -130,7 +130,7 @@ public class MenuTests : World
     [Fact]
     public void ShopListClonesARowPerItemOrLoadsThePlacedButtons()
     {
-        List<GDEItemData> items = new[] { "paint1", "paint2", "wheel1" }.Select(k => (GDEItemData)Main.Sington().GetGameDate()[k]).ToList();
+        List<GDEItemData> items = new[] { "paint1", "paint2", "wheel1" }.Select(k => (GDEItemData)Main.Sington().GetGameData()[k]).ToList();
         ItemListCtrl list = Make<ItemListCtrl>(null, l => l.copyobj = new GameObject("Row", typeof(RectTransform), typeof(ItemBuyButton)));
         Frames(1);
         Assert.False(list.copyobj.activeSelf);
